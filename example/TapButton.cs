@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class TapButton : MonoBehaviour
+{
+	public GameObject target;
+	public string method;
+}
