@@ -102,6 +102,9 @@ public static class MenuScene
 				Host.Label(boxNames[i] + "Label", boxes[i].transform, 0f, 0f, title).color = Color.black;
 			}
 			boxes[i].GetComponent<UISprite>().spriteName = "Box";
+			if (i < 6) {
+				boxes[i].transform.GetChild(0).gameObject.AddComponent<ModeTitle>().mode = i;
+			}
 		}
 		return boxes;
 	}

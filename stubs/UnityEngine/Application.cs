@@ -143,17 +143,6 @@ namespace UnityEngine
 			Set (key, value);
 		}
 
-		public static bool HasKey (string key)
-		{
-			return Get (key) != null;
-		}
-
-		public static void DeleteKey (string key)
-		{
-			Values.Remove (key);
-			Save ();
-		}
-
 		public static void Save ()
 		{
 			List<string> lines = new List<string> ();

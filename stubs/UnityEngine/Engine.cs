@@ -99,6 +99,7 @@ namespace UnityEngine
 					}
 				}
 			}
+			behaviours.Sort ((x, y) => x.order.CompareTo (y.order));
 			foreach (Behaviour b in behaviours) {
 				if (Running (b) && !b.started) {
 					b.started = true;
@@ -181,7 +182,7 @@ namespace UnityEngine
 			foreach (GameObject go in objects.ToArray ()) {
 				if (go.activeInHierarchy) {
 					foreach (Component c in go.components.ToArray ()) {
-						if (c is MonoBehaviour b && b.awoken && b.enabled) {
+						if (c is MonoBehaviour b && b.awoken) {
 							Call (b, "OnDisable", null);
 						}
 					}
@@ -199,7 +200,7 @@ namespace UnityEngine
 
 		private static bool Running (Behaviour b)
 		{
-			return !b.destroyed && b.awoken && b.enabled && b.gameObject.activeInHierarchy;
+			return !b.destroyed && b.awoken && b.gameObject.activeInHierarchy;
 		}
 
 		internal static void Added (Component c)
@@ -238,7 +239,7 @@ namespace UnityEngine
 				b.awoken = true;
 				Call (b, "Awake", null);
 			}
-			if (b.enabled && !b.destroyed) {
+			if (!b.destroyed) {
 				Call (b, "OnEnable", null);
 			}
 		}
@@ -262,9 +263,7 @@ namespace UnityEngine
 		{
 			if (c is MonoBehaviour b && b.awoken) {
 				StopCoroutines (b);
-				if (b.enabled) {
-					Call (b, "OnDisable", null);
-				}
+				Call (b, "OnDisable", null);
 			}
 		}
 

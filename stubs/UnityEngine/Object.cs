@@ -184,7 +184,8 @@ namespace UnityEngine
 
 	public class Behaviour : Component
 	{
-		public bool enabled = true;
+		private static long added;
+		internal readonly long order = added++;
 		internal bool awoken;
 		internal bool started;
 	}

@@ -18,10 +18,6 @@ namespace UnityEngine
 		{
 		}
 
-		public static Vector3 zero {
-			get { return new Vector3 (0f, 0f, 0f); }
-		}
-
 		public static Vector3 one {
 			get { return new Vector3 (1f, 1f, 1f); }
 		}
@@ -39,11 +35,6 @@ namespace UnityEngine
 		public static Vector3 operator * (Vector3 a, float d)
 		{
 			return new Vector3 (a.x * d, a.y * d, a.z * d);
-		}
-
-		public static Vector3 operator / (Vector3 a, float d)
-		{
-			return new Vector3 (a.x / d, a.y / d, a.z / d);
 		}
 
 		public static Vector3 Lerp (Vector3 a, Vector3 b, float t)
@@ -75,8 +66,6 @@ namespace UnityEngine
 
 		public static Color white { get { return new Color (1f, 1f, 1f); } }
 		public static Color black { get { return new Color (0f, 0f, 0f); } }
-		public static Color red { get { return new Color (1f, 0f, 0f); } }
-		public static Color green { get { return new Color (0f, 1f, 0f); } }
 
 		public bool Equals (Color other)
 		{
@@ -153,10 +142,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime {
 			get { return 1f / 30f; }
-		}
-
-		public static float time {
-			get { return (float)Engine.time; }
 		}
 	}
 

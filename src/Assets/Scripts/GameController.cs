@@ -1196,7 +1196,7 @@ public class GameController : MonoBehaviour
 	void OnApplicationPause(bool pauseStatus) {
 		if (pauseStatus)
 		{
-			Pause();
+			if (!paused) Pause();
 			if (adsVisible) {
 				AdMob.destroyBanner();
 			}
@@ -1204,6 +1204,7 @@ public class GameController : MonoBehaviour
 		else 
 		{
 			if (adsVisible) {
+				adsVisible = false;
 				showAds(true);
 			}
 		}

@@ -17,13 +17,13 @@ public static class GlobalVar
 
 	public const float CLASSIC_TIMEOUT = 2.5f;
 	public const float CLASSIC_MIN_TIME = 1f;
-	public const float CLASSIC_TIMEOUT_STEP = 0.05f;
+	public const float CLASSIC_TIMEOUT_STEP = 0.0625f;
 	public const float MEGAMIND_TIMEOUT = 5f;
 	public const float TENSION_TIMEOUT = 2f;
 	public const int TENSION_MAX_TIMEOUT = 3;
 	public const float ARCADE_TIMEOUT = 2.5f;
-	public const float ARCADE_MIN_TIME = 1.2f;
-	public const float ARCADE_TIMEOUT_STEP = 0.05f;
+	public const float ARCADE_MIN_TIME = 1.25f;
+	public const float ARCADE_TIMEOUT_STEP = 0.0625f;
 	public const int ARCADE_NEXT_FIGURE = 4;
 	public const float MEGAARCADE_TIMEOUT = 5f;
 	public const int MEGAARCADE_NEXT_FIGURE = 4;
