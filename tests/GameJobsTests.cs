@@ -199,6 +199,7 @@ public class GameJobsTests : GameTest
 		Run("tap Restart", "wait 1");
 		Lose(0);
 		Assert.True(Printed("[ads] interstitial requested"));
+		Assert.True(Printed("[log] interstitialFailedToReceiveAdEvent: no ad"));
 		Assert.Equal(3, PlayerPrefs.GetInt("AllPlayed"));
 	}
 
@@ -218,6 +219,10 @@ public class GameJobsTests : GameTest
 		Run("tap Resume", "pause");
 		Assert.NotNull(Host.Find("PausePanel"));
 		Assert.Equal("[ads] banner removed", Engine.Output.Last());
+		Run("resume");
+		Assert.StartsWith("[ads] banner shown", Engine.Output.Last());
+		Run("pause");
+		Assert.NotNull(Host.Find("PausePanel"));
 	}
 
 	[Fact]

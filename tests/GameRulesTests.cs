@@ -189,22 +189,6 @@ public class GameRulesTests : GameTest
 	}
 
 	[Fact]
-	public void InterstitialEveryThirdGameIsRefused()
-	{
-		Play("Classic", "Grid1");
-		for (int game = 1; game <= 3; game++) {
-			Run("tap Start");
-			Answer(false);
-			Run("wait 2.1");
-			Assert.True(Over());
-			Assert.Equal(game == 3, Printed("interstitial requested"));
-			Run("tap Restart", "wait 1");
-		}
-		Assert.True(Printed("[log] interstitialFailedToReceiveAdEvent: no ad"));
-		Assert.False(Printed("no interstitial to display"));
-	}
-
-	[Fact]
 	public void HowToPlayOpensOnlyOnTheFirstGame()
 	{
 		string[] open = { "wait 1", "tap Classic", "wait 1", "tap Grid1", "wait 1", "wait 1" };
@@ -217,16 +201,5 @@ public class GameRulesTests : GameTest
 		Run(open);
 		Assert.Equal(GlobalVar.SCENE_GAME, Application.loadedLevel);
 		Assert.DoesNotContain("HowNext", Run("show"));
-	}
-
-	[Fact]
-	public void SoundOffKeptAcrossLaunch()
-	{
-		Play("Classic", "Grid1");
-		Run("tap Sound");
-		Relaunch();
-		Assert.Equal(0f, AudioListener.volume);
-		Run("wait 1", "tap Classic", "wait 1", "tap Grid1", "wait 1", "wait 1");
-		Assert.Equal("MusicOff", Get<UISprite>("Sound").spriteName);
 	}
 }

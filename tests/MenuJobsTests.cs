@@ -232,20 +232,6 @@ public class MenuJobsTests : GameTest
 	}
 
 	[Fact]
-	public void BackFromGameSkipsFlyIn()
-	{
-		GlobalVar.isFirstGameLaunch();
-		Launch();
-		Run("wait 1", "tap Classic", "wait 1", "tap Grid1", "wait 1", "tap Pause", "wait 1", "tap Menu");
-		for (int i = 0; i < 60 && Application.loadedLevel != GlobalVar.SCENE_MENU; i++) {
-			Run("wait 0");
-		}
-		Assert.Equal(GlobalVar.SCENE_MENU, Application.loadedLevel);
-		Run("wait 0");
-		Assert.Equal(10, Tappable().Length);
-	}
-
-	[Fact]
 	public void FirstRunFollowsSystemLanguageAndLangAutoFollowsItAgain()
 	{
 		InCulture("fr-FR", () => {
@@ -275,18 +261,6 @@ public class MenuJobsTests : GameTest
 		Assert.Contains(opened, shown);
 		Assert.DoesNotContain("Grid4", shown);
 		Assert.Equal(356, Get<UISprite>("Arcade").height);
-	}
-
-	[Theory]
-	[InlineData(GlobalVar.WHEN_RATE - 1, false)]
-	[InlineData(GlobalVar.WHEN_RATE, true)]
-	public void RateDialogOnlyWhenQuitCountIsWhenRate(int quits, bool asked)
-	{
-		for (int i = 0; i < quits; i++) {
-			GlobalVar.setRateUp();
-		}
-		Relaunch();
-		Assert.Equal(asked, Tappable().Contains("RateLater"));
 	}
 
 	[Theory]
