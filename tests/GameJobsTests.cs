@@ -26,13 +26,6 @@ public class GameJobsTests : GameTest
 		Run("wait 3");
 	}
 
-	void Tension(string kind)
-	{
-		GlobalVar.isFirstGameLaunch();
-		Launch();
-		Run("wait 1", "tap Tension", "wait 1", "tap " + kind, "wait 1", "tap TensionGrid1", "wait 1", "wait 1");
-	}
-
 	[Theory]
 	[InlineData("Classic", "Grid3", 9, "Yes, No, Start, Pause, Sound, HowClose, HowNext", true)]
 	[InlineData("ClassicMix", "Grid2", 6, "Yes, No, Start, Pause, Sound, HowClose, HowNext", false)]

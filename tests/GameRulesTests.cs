@@ -6,21 +6,6 @@ using Xunit;
 
 public class GameRulesTests : GameTest
 {
-	void Tension(string kind)
-	{
-		GlobalVar.isFirstGameLaunch();
-		Launch();
-		Run("wait 1", "tap Tension", "wait 1", "tap " + kind, "wait 1", "tap TensionGrid1", "wait 1", "wait 1");
-		Assert.Equal(GlobalVar.SCENE_GAME, Application.loadedLevel);
-	}
-
-	void Relaunch()
-	{
-		Engine.Reset();
-		Engine.DataPath = dataPath;
-		Launch();
-	}
-
 	static GameBlock Current()
 	{
 		return LiveTiles().Single(t => !t.mark.gameObject.activeSelf);

@@ -51,6 +51,24 @@ public abstract class GameTest : IDisposable
 		return go == null ? null : go.GetComponent<T>();
 	}
 
+	// A new launch of the program: PlayerPrefs are read back from the data folder.
+	protected void Relaunch()
+	{
+		Engine.Reset();
+		Engine.DataPath = dataPath;
+		Launch();
+		Run("wait 1");
+	}
+
+	// Opens a Tension game of the time kind's grid button (Grid1 Madness, Grid2 Balance), 4 tiles.
+	protected void Tension(string kind)
+	{
+		GlobalVar.isFirstGameLaunch();
+		Launch();
+		Run("wait 1", "tap Tension", "wait 1", "tap " + kind, "wait 1", "tap TensionGrid1", "wait 1", "wait 1");
+		Assert.Equal(GlobalVar.SCENE_GAME, Application.loadedLevel);
+	}
+
 	// Opens a game from the menu as a player does, past the first game's how-to-play.
 	protected void Play(string mode, string grid)
 	{

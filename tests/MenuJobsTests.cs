@@ -12,14 +12,6 @@ public class MenuJobsTests : GameTest
 		return shown.Substring(shown.LastIndexOf("buttons:") + 8).Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
 	}
 
-	void Relaunch()
-	{
-		Engine.Reset();
-		Engine.DataPath = dataPath;
-		Launch();
-		Run("wait 1");
-	}
-
 	void Open(string menu)
 	{
 		Run("tap More", "wait 1", "tap " + menu, "wait 1");
