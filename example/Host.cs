@@ -1,3 +1,4 @@
+// The start: runs the typed commands (show, tap, back, wait, pause, resume) on the scenes, as the device and NGUI would.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

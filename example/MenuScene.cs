@@ -1,3 +1,4 @@
+// The start: builds the menu scene in code, as Unity would load it, and fills the scripts' fields.
 using UnityEngine;
 
 public static class MenuScene

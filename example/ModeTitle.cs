@@ -1,6 +1,6 @@
+// The start: a mode box's title, set when the scene starts (as NGUI's UILocalize does), after MainMenuController.Awake has picked the language.
 using UnityEngine;
 
-// A mode box's title, set when the scene starts (as NGUI's UILocalize does), after MainMenuController.Awake has picked the language.
 public class ModeTitle : MonoBehaviour
 {
 	public int mode;

@@ -1,3 +1,4 @@
+// The start: loads the menu scene and plays it from the commands on standard input.
 using System;
 using System.Text;
 using UnityEngine;

@@ -1,3 +1,4 @@
+// The start: a tappable button that sends its method to its target, as NGUI's button message does.
 using UnityEngine;
 
 public class TapButton : MonoBehaviour
