@@ -12,6 +12,14 @@ public class MenuJobsTests : GameTest
 		return shown.Substring(shown.LastIndexOf("buttons:") + 8).Split(',', StringSplitOptions.TrimEntries | StringSplitOptions.RemoveEmptyEntries);
 	}
 
+	void LaunchAfterWhenRateQuits()
+	{
+		for (int i = 0; i < GlobalVar.WHEN_RATE; i++) {
+			GlobalVar.setRateUp();
+		}
+		Relaunch();
+	}
+
 	void Open(string menu)
 	{
 		Run("tap More", "wait 1", "tap " + menu, "wait 1");
@@ -260,10 +268,7 @@ public class MenuJobsTests : GameTest
 	[InlineData("back")]
 	public void RateLaterStartsTheCountAgain(string later)
 	{
-		for (int i = 0; i < GlobalVar.WHEN_RATE; i++) {
-			GlobalVar.setRateUp();
-		}
-		Relaunch();
+		LaunchAfterWhenRateQuits();
 		Run(later, "wait 1");
 		Assert.Equal(0, GlobalVar.getRate());
 		string[] shown = Tappable();
@@ -276,10 +281,7 @@ public class MenuJobsTests : GameTest
 	[InlineData("RateNo")]
 	public void RateNowOrNoIsNotAskedAgain(string answer)
 	{
-		for (int i = 0; i < GlobalVar.WHEN_RATE; i++) {
-			GlobalVar.setRateUp();
-		}
-		Relaunch();
+		LaunchAfterWhenRateQuits();
 		Run("tap " + answer, "wait 1", "back", "wait 1", "tap QuitYes");
 		Relaunch();
 		Assert.DoesNotContain("RateLater", Tappable());
