@@ -105,7 +105,7 @@ public class GameJobsTests : GameTest
 		Assert.Null(Host.Find("PausePanel"));
 		Run("wait 2");
 		Assert.NotNull(Host.Find("PausePanel"));
-		for (int i = 0; i < 250 && Get<UILabel>("TimeLabel").text != "0.0s"; i++) {
+		for (int i = 0; i < 300 && Get<UILabel>("TensionTimeOverLabel")?.text != "Well done!"; i++) {
 			Run("tap Resume", "wait 1");
 		}
 		Assert.Equal("Well done!", Get<UILabel>("TensionTimeOverLabel").text);
@@ -253,6 +253,10 @@ public class GameJobsTests : GameTest
 		Assert.True(Printed("action=android.intent.action.SEND"));
 		Assert.True(Printed("text=I scored 2 points in Smarty Tiles, Classic mode, with an average reaction of "));
 		Assert.True(Printed("stream=file://" + png));
+		Run("tap Restart", "wait 1");
+		Lose(0);
+		Run("tap Share", "wait 0.1");
+		Assert.True(Printed("text=I scored 0 points in Smarty Tiles, Classic mode, with an average reaction of 0.000 s!"));
 	}
 
 	[Fact]

@@ -130,8 +130,13 @@ public class GameRulesTests : GameTest
 			}
 			Assert.Equal(i > GlobalVar.TENSION_MAX_TIMEOUT, Run("show").Contains("Resume"));
 		}
-		Run("tap Resume", "wait 2.1");
-		Assert.Null(Host.Find("TensionTimeOverLabel"));
+		int sounds = Engine.Output.Count(line => line.StartsWith("[sound]"));
+		Run("tap Resume");
+		Assert.Equal(sounds, Engine.Output.Count(line => line.StartsWith("[sound]")));
+		for (int i = 1; i <= GlobalVar.TENSION_MAX_TIMEOUT; i++) {
+			Run("wait 2.1");
+			Assert.Equal(i == GlobalVar.TENSION_MAX_TIMEOUT, Host.Find("TensionTimeOverLabel") != null);
+		}
 		Assert.False(Over());
 	}
 

@@ -27,6 +27,7 @@ public abstract class GameTest : IDisposable
 	// As the start does: the menu scene and its first frame.
 	protected void Launch()
 	{
+		GlobalVar.isFromGame();
 		Engine.LoadScene(GlobalVar.SCENE_MENU);
 		Engine.Frame();
 	}

@@ -118,8 +118,6 @@ public class GameBlock : MonoBehaviour
 	
 	private void Answer (string message)
 	{
-		yesButton.SetActive(false);
-		noButton.SetActive(false);
 		NotificationCenter.DefaultCenter.PostNotification(this, message, new Hashtable { { "id", id } });
 	}
 	

@@ -1384,6 +1384,7 @@ public class GameController : MonoBehaviour
 				AudioSource.PlayClipAtPoint(((AudioClip) this.dontStopFinishSound), this.transform.position);
 				tensionTimeOverLabel.gameObject.SetActive(false);
 				tensionTimeOutCounts = 0;
+				FillTension ();
 				Pause();
 			}
 			else if (tensionTimeOutCounts == GlobalVar.TENSION_MAX_TIMEOUT)
@@ -2188,9 +2189,9 @@ public class GameController : MonoBehaviour
 			intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_SEND"));
 			AndroidJavaObject _ext_text = intentClass.GetStatic<AndroidJavaObject>("EXTRA_TEXT");
 			if (currentMode != GlobalVar.TENSION_MODE) {
-				intentObject.Call<AndroidJavaObject>("putExtra", _ext_text, string.Format(Localization.Get("ShareResultButton"), score.ToString(), (responcesTime / score).ToString("N3"), GlobalVar.getModeName(currentMode)));
+				intentObject.Call<AndroidJavaObject>("putExtra", _ext_text, string.Format(Localization.Get("ShareResultButton"), score.ToString(), (score > 0 ? responcesTime / score : 0).ToString("N3"), GlobalVar.getModeName(currentMode)));
 			} else {
-				intentObject.Call<AndroidJavaObject>("putExtra", _ext_text, string.Format(Localization.Get("ShareResultButton"), score.ToString(), (responcesTime / tensiontotal).ToString("N3"), GlobalVar.getModeName(currentMode)));
+				intentObject.Call<AndroidJavaObject>("putExtra", _ext_text, string.Format(Localization.Get("ShareResultButton"), score.ToString(), (score > 0 ? responcesTime / tensiontotal : 0).ToString("N3"), GlobalVar.getModeName(currentMode)));
 			}
 			
 			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");

@@ -130,11 +130,6 @@ public static class GlobalVar
 
 	private static bool fromGame = false;
 
-	static GlobalVar ()
-	{
-		Engine.Resetting += () => fromGame = false;
-	}
-
 	public static Color getColorClassic(int type, int i)
 	{
 		return classic12Colors[i];
