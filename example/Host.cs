@@ -106,13 +106,37 @@ public static class Host
 	static List<TapButton> Buttons()
 	{
 		List<TapButton> buttons = new List<TapButton>();
-		foreach (GameObject go in Engine.Objects) {
-			TapButton button = go.GetComponent<TapButton>();
-			if (button != null && go.activeInHierarchy && OnScreen(go)) {
+		List<GameObject> objects = new List<GameObject>(Engine.Objects);
+		for (int i = 0; i < objects.Count; i++) {
+			TapButton button = objects[i].GetComponent<TapButton>();
+			if (button != null && objects[i].activeInHierarchy && OnScreen(objects[i]) && !Covered(objects, i)) {
 				buttons.Add(button);
 			}
 		}
 		return buttons;
+	}
+
+	// The scenes are built in depth order: an active, on-screen full-screen dim made after the button, and not
+	// its ancestor, takes its taps, as NGUI sends a tap to the topmost collider.
+	static bool Covered(List<GameObject> objects, int index)
+	{
+		for (int i = index + 1; i < objects.Count; i++) {
+			UISprite dim = objects[i].GetComponent<UISprite>();
+			if (dim != null && dim.spriteName == "Dim" && objects[i].activeInHierarchy && OnScreen(objects[i]) && !IsAncestor(objects[i].transform, objects[index].transform)) {
+				return true;
+			}
+		}
+		return false;
+	}
+
+	static bool IsAncestor(Transform ancestor, Transform t)
+	{
+		for (; t != null; t = t.parent) {
+			if (t == ancestor) {
+				return true;
+			}
+		}
+		return false;
 	}
 
 	static TapButton FindButton(string name)

@@ -27,9 +27,9 @@ public class GameJobsTests : GameTest
 	}
 
 	[Theory]
-	[InlineData("Classic", "Grid3", 9, "Yes, No, Start, Pause, Sound, HowClose, HowNext", true)]
-	[InlineData("ClassicMix", "Grid2", 6, "Yes, No, Start, Pause, Sound, HowClose, HowNext", false)]
-	[InlineData("Megamind", "Grid1", 4, "Start, Pause, Sound, HowClose, HowNext", false)]
+	[InlineData("Classic", "Grid3", 9, "Yes, No, Start, Pause, Sound", true)]
+	[InlineData("ClassicMix", "Grid2", 6, "Yes, No, Start, Pause, Sound", false)]
+	[InlineData("Megamind", "Grid1", 4, "Start, Pause, Sound", false)]
 	public void Job13_GameScreenLaysOutTilesButtonsBannerAndFirstHowToPlay(string mode, string grid, int tiles, string buttons, bool banner)
 	{
 		Launch();
@@ -39,7 +39,8 @@ public class GameJobsTests : GameTest
 		GameBlock[] shown = Engine.Objects.Select(go => go.GetComponent<GameBlock>()).Where(b => b != null && b.gameObject.activeSelf).ToArray();
 		Assert.Equal(tiles, shown.Select(b => b.transform.localPosition).Distinct().Count());
 		Assert.Contains("label HowToPlayText", screen);
-		Assert.EndsWith("buttons: " + buttons, screen);
+		Assert.EndsWith("buttons: HowClose, HowNext", screen);
+		Assert.EndsWith("buttons: " + buttons, Run("tap HowClose", "wait 1", "show"));
 		Assert.Equal(banner, Printed("[ads] banner shown"));
 	}
 

@@ -47,7 +47,7 @@ public class MenuJobsTests : GameTest
 		GlobalVar.setSound(false);
 		GlobalVar.setUseGameService(true);
 		Launch();
-		Assert.Empty(Tappable());
+		Assert.DoesNotContain("Classic", Tappable());
 		Run("wait 1");
 		Assert.Equal(10, Tappable().Length);
 		Assert.Equal(356, Get<UISprite>("Classic").height);
@@ -117,6 +117,7 @@ public class MenuJobsTests : GameTest
 		Launch();
 		Run("wait 1", "tap More", "wait 1");
 		Assert.Contains("Languages", Tappable());
+		Assert.Equal("no button Classic", Run("tap Classic"));
 		Run("tap MoreBack", "wait 1");
 		Assert.DoesNotContain("Languages", Tappable());
 		Run("tap More", "wait 1", "back", "wait 1");
@@ -133,7 +134,9 @@ public class MenuJobsTests : GameTest
 			Launch();
 			Run("wait 1");
 			Open("Languages");
-			Run("tap LangGerman", "wait 1");
+			Run("tap LangGerman");
+			Assert.Equal(356, Get<UISprite>("Classic").height);
+			Run("wait 1");
 			Assert.Equal("Klassisch", ClassicTitle());
 			Assert.Null(Get<UISprite>("LoadingSign"));
 			Relaunch();
@@ -256,10 +259,10 @@ public class MenuJobsTests : GameTest
 	{
 		Launch();
 		Run("wait 1", "tap Classic", "wait 1", "tap " + box, "wait 1");
-		string[] shown = Tappable();
-		Assert.Contains("Classic", shown);
-		Assert.Contains(opened, shown);
-		Assert.DoesNotContain("Grid4", shown);
+		string screen = Run("show");
+		Assert.Contains("sprite Classic ", screen);
+		Assert.DoesNotContain("sprite Grid4 ", screen);
+		Assert.Contains(opened, Tappable());
 		Assert.Equal(356, Get<UISprite>("Arcade").height);
 	}
 

@@ -78,6 +78,7 @@ namespace UnityEngine
 					Wake (go, false);
 				}
 			}
+			Start (Behaviours ());
 		}
 
 		internal static void LoadLater (int index)
@@ -91,21 +92,8 @@ namespace UnityEngine
 			time += Time.deltaTime;
 			keyDown = pendingKey;
 			pendingKey = null;
-			List<Behaviour> behaviours = new List<Behaviour> ();
-			foreach (GameObject go in objects.ToArray ()) {
-				foreach (Component c in go.components) {
-					if (c is Behaviour b) {
-						behaviours.Add (b);
-					}
-				}
-			}
-			behaviours.Sort ((x, y) => x.order.CompareTo (y.order));
-			foreach (Behaviour b in behaviours) {
-				if (Running (b) && !b.started) {
-					b.started = true;
-					Call (b, "Start", null);
-				}
-			}
+			List<Behaviour> behaviours = Behaviours ();
+			Start (behaviours);
 			foreach (Behaviour b in behaviours) {
 				if (Running (b) && b.started) {
 					Call (b, "Update", null);
@@ -124,6 +112,32 @@ namespace UnityEngine
 			}
 			if (pendingScene >= 0) {
 				LoadScene (pendingScene);
+			}
+		}
+
+		// The behaviours in the order they were added.
+		private static List<Behaviour> Behaviours ()
+		{
+			List<Behaviour> behaviours = new List<Behaviour> ();
+			foreach (GameObject go in objects.ToArray ()) {
+				foreach (Component c in go.components) {
+					if (c is Behaviour b) {
+						behaviours.Add (b);
+					}
+				}
+			}
+			behaviours.Sort ((x, y) => x.order.CompareTo (y.order));
+			return behaviours;
+		}
+
+		// The Start pass: each running behaviour that has not started yet.
+		private static void Start (List<Behaviour> behaviours)
+		{
+			foreach (Behaviour b in behaviours) {
+				if (Running (b) && !b.started) {
+					b.started = true;
+					Call (b, "Start", null);
+				}
 			}
 		}
 
