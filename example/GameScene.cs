@@ -16,8 +16,8 @@ public static class GameScene
 			block.wordLabel = Host.Label("Tile" + i + "Word", tile.transform, 0f, 0f, "");
 			block.mark = Host.Sprite("Tile" + i + "Mark", tile.transform, 0f, 0f, "", 100, 100);
 			block.timeBar = Host.Sprite("Tile" + i + "TimeBar", tile.transform, 0f, -110f, "TimeBar", 0, 8);
-			block.yesButton = Host.Button("Tile" + i + "Yes", tile.transform, 70f, -60f, tile, "Yes", "Yes");
-			block.noButton = Host.Button("Tile" + i + "No", tile.transform, -70f, -60f, tile, "No", "No");
+			block.yesButton = Host.LocalizedButton("Tile" + i + "Yes", tile.transform, 70f, -60f, tile, "Yes", "Yes");
+			block.noButton = Host.LocalizedButton("Tile" + i + "No", tile.transform, -70f, -60f, tile, "No", "No");
 			block.yesButton.GetComponent<UISprite>().width = 120;
 			block.noButton.GetComponent<UISprite>().width = 120;
 			block.yesButton.SetActive(false);
@@ -38,7 +38,7 @@ public static class GameScene
 		game.yesNoBtns[0].SetActive(false);
 		game.yesNoBtns[1].SetActive(false);
 
-		UILabel start = Host.Label("Start", null, 0f, 0f, "Start");
+		UILabel start = Host.LocalizedLabel("Start", null, 0f, 0f, "Start");
 		start.color = Color.black;
 		Tap(start.gameObject, main, "StartClicked");
 		game.startLabel = start.gameObject;
@@ -68,14 +68,14 @@ public static class GameScene
 			Host.Label("OverBestReaction", regular.transform, 200f, -40f, "")
 		};
 		GameObject high = Host.Make("HighScoreResults", over.transform, 0f, 0f);
-		Host.Label("NewRecord", high.transform, 0f, 140f, "New record");
+		Host.LocalizedLabel("NewRecord", high.transform, 0f, 140f, "NewRecord");
 		game.highOverLabels = new UILabel[] {
 			Host.Label("HighScore", high.transform, -200f, 40f, ""),
 			Host.Label("HighReaction", high.transform, 200f, 40f, "")
 		};
-		Host.Button("Restart", over.transform, -280f, -230f, main, "Restart", "Restart");
-		Host.Button("Menu", over.transform, 0f, -230f, main, "QuitToMenu", "Menu");
-		game.shareBtn = Host.Button("Share", over.transform, 280f, -230f, main, "Share", "Share");
+		Host.LocalizedButton("Restart", over.transform, -280f, -230f, main, "Restart", "Restart");
+		Host.LocalizedButton("Menu", over.transform, 0f, -230f, main, "QuitToMenu", "Menu");
+		game.shareBtn = Host.LocalizedButton("Share", over.transform, 280f, -230f, main, "Share", "Share");
 		regular.SetActive(false);
 		high.SetActive(false);
 		over.SetActive(false);
@@ -83,10 +83,10 @@ public static class GameScene
 
 		game.pausePanel = Host.Sprite("PausePanel", null, 0f, 0f, "Dim", 1280, 720).gameObject;
 		game.pausePanel.GetComponent<UISprite>().color = Color.black;
-		Host.Button("Resume", game.pausePanel.transform, 0f, 150f, main, "Pause", "Resume");
-		Host.Button("Restart", game.pausePanel.transform, 0f, 50f, main, "Restart", "Restart");
-		Host.Button("Menu", game.pausePanel.transform, 0f, -50f, main, "QuitToMenu", "Menu");
-		Host.Button("HowToPlay", game.pausePanel.transform, 0f, -150f, main, "HowToPlay", "How to play");
+		Host.LocalizedButton("Resume", game.pausePanel.transform, 0f, 150f, main, "Pause", "Resume");
+		Host.LocalizedButton("Restart", game.pausePanel.transform, 0f, 50f, main, "Restart", "Restart");
+		Host.LocalizedButton("Menu", game.pausePanel.transform, 0f, -50f, main, "QuitToMenu", "Menu");
+		Host.LocalizedButton("HowToPlay", game.pausePanel.transform, 0f, -150f, main, "HowToPlay", "HowToPlay");
 		game.pausePanel.SetActive(false);
 
 		game.plusSound = new AudioClip("plusSound");

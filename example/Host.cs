@@ -192,6 +192,23 @@ public static class Host
 		return label;
 	}
 
+	// A label with a localization key: saved in the scene in the language kept, it takes its text again when the
+	// scene starts (the first launch picks the language in MainMenuController.Awake).
+	internal static UILabel LocalizedLabel(string name, Transform parent, float x, float y, string key)
+	{
+		UILabel label = Label(name, parent, x, y, Localization.Get(key));
+		label.gameObject.AddComponent<Localize>().key = key;
+		return label;
+	}
+
+	// A button whose title has a localization key.
+	internal static GameObject LocalizedButton(string name, Transform parent, float x, float y, GameObject target, string method, string key)
+	{
+		GameObject go = Button(name, parent, x, y, target, method, Localization.Get(key));
+		go.transform.GetChild(0).gameObject.AddComponent<Localize>().key = key;
+		return go;
+	}
+
 	internal static GameObject Button(string name, Transform parent, float x, float y, GameObject target, string method, string title)
 	{
 		GameObject go = Sprite(name, parent, x, y, "Button", 240, 80).gameObject;

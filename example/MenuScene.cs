@@ -8,6 +8,7 @@ public static class MenuScene
 	static readonly string[] langNames = { "LangAuto", "LangEnglish", "LangGerman", "LangFrench", "LangSpanish", "LangPortuguese", "LangRussian", "LangPolish", "LangKorean", "LangJapanese", "LangLithuanian", "LanguagesBack" };
 	static readonly string[] langMethods = { "LangAuto", "LangEnglish", "LangGerman", "LangFrance", "LangSpain", "LangPortuges", "LangRussian", "LangPoland", "LangKorean", "LangJapanese", "LangLithuania", "LanguagesClose" };
 	static readonly string[] langTitles = { "Auto", "English", "Deutsch", "Français", "Espanol", "Português", "Русский", "Polskie", "한국어", "日本語", "Lietuvių", "Back" };
+	static readonly string[] boxKeys = { "Leaderboards", "Achievements", "Share", "More" };
 
 	public static void Build()
 	{
@@ -44,27 +45,31 @@ public static class MenuScene
 		menu.moreContainer.SetActive(false);
 
 		menu.moreMenu = Panel("MoreMenu");
-		Host.Label("MoreTitle", menu.moreMenu.transform, 0f, 270f, "More").color = Color.black;
-		Host.Button("HowToPlay", menu.moreMenu.transform, 0f, 160f, main, "HowToPlay", "How to play");
-		Host.Button("Languages", menu.moreMenu.transform, 0f, 60f, main, "Languages", "Languages");
-		Host.Button("About", menu.moreMenu.transform, 0f, -40f, main, "About", "About");
-		Host.Button("Rate", menu.moreMenu.transform, 0f, -140f, main, "RateGame", "Rate");
-		Host.Button("MoreBack", menu.moreMenu.transform, 0f, -260f, main, "MoreClose", "Back");
+		Host.LocalizedLabel("MoreTitle", menu.moreMenu.transform, 0f, 270f, "More").color = Color.black;
+		Host.LocalizedButton("HowToPlay", menu.moreMenu.transform, 0f, 160f, main, "HowToPlay", "HowToPlay");
+		Host.LocalizedButton("Languages", menu.moreMenu.transform, 0f, 60f, main, "Languages", "Languages");
+		Host.LocalizedButton("About", menu.moreMenu.transform, 0f, -40f, main, "About", "About");
+		Host.LocalizedButton("Rate", menu.moreMenu.transform, 0f, -140f, main, "RateGame", "Rate");
+		Host.LocalizedButton("MoreBack", menu.moreMenu.transform, 0f, -260f, main, "MoreClose", "Back");
 
 		menu.langMenu = Panel("LanguagesMenu");
 		menu.langMenu.AddComponent<Sorter>();
 		for (int i = 0; i < langNames.Length; i++) {
-			Host.Button(langNames[i], menu.langMenu.transform, 0f, 0f, main, langMethods[i], langTitles[i]);
+			if (i == 0 || i == langNames.Length - 1) {
+				Host.LocalizedButton(langNames[i], menu.langMenu.transform, 0f, 0f, main, langMethods[i], langTitles[i]);
+			} else {
+				Host.Button(langNames[i], menu.langMenu.transform, 0f, 0f, main, langMethods[i], langTitles[i]);
+			}
 		}
 
 		menu.aboutMenu = Panel("AboutMenu");
 		Host.Label("AboutTitle", menu.aboutMenu.transform, 0f, 250f, "Smarty Tiles").color = Color.black;
-		Host.Button("Mail", menu.aboutMenu.transform, -300f, 100f, main, "SupportMail", "Mail");
+		Host.LocalizedButton("Mail", menu.aboutMenu.transform, -300f, 100f, main, "SupportMail", "Mail");
 		Host.Button("Facebook", menu.aboutMenu.transform, 0f, 100f, main, "Facebook", "Facebook");
 		Host.Button("Gplus", menu.aboutMenu.transform, 300f, 100f, main, "Gplus", "Google+");
 		Host.Button("Twitter", menu.aboutMenu.transform, -150f, -20f, main, "Twitter", "Twitter");
-		Host.Button("Web", menu.aboutMenu.transform, 150f, -20f, main, "Webpage", "Web");
-		Host.Button("AboutBack", menu.aboutMenu.transform, 0f, -250f, main, "AboutClose", "Back");
+		Host.LocalizedButton("Web", menu.aboutMenu.transform, 150f, -20f, main, "Webpage", "Web");
+		Host.LocalizedButton("AboutBack", menu.aboutMenu.transform, 0f, -250f, main, "AboutClose", "Back");
 
 		GameObject[] pages = BuildHowToPlay(main, out menu.leftFakeBlock, out menu.rightFakeBlock);
 		menu.howtoplayMenu = pages[0];
@@ -76,15 +81,15 @@ public static class MenuScene
 		menu.quitBlock.SetActive(false);
 
 		menu.quitMenu = Host.Sprite("QuitMenu", null, 0f, 850f, "Panel", 640, 320).gameObject;
-		Host.Label("QuitText", menu.quitMenu.transform, 0f, 70f, "Quit the game?").color = Color.black;
-		Host.Button("QuitYes", menu.quitMenu.transform, -140f, -70f, main, "QuitBtn", "Yes");
-		Host.Button("QuitNo", menu.quitMenu.transform, 140f, -70f, main, "QuitNo", "No");
+		Host.LocalizedLabel("QuitText", menu.quitMenu.transform, 0f, 70f, "QuitText").color = Color.black;
+		Host.LocalizedButton("QuitYes", menu.quitMenu.transform, -140f, -70f, main, "QuitBtn", "Yes");
+		Host.LocalizedButton("QuitNo", menu.quitMenu.transform, 140f, -70f, main, "QuitNo", "No");
 
 		menu.rateMenu = Host.Sprite("RateMenu", null, 0f, 850f, "Panel", 840, 320).gameObject;
-		Host.Label("RateText", menu.rateMenu.transform, 0f, 70f, "Rate Smarty Tiles?").color = Color.black;
-		Host.Button("RateNow", menu.rateMenu.transform, -260f, -70f, main, "RateFromDialog", "Rate now");
-		Host.Button("RateLater", menu.rateMenu.transform, 0f, -70f, main, "RateLater", "Later");
-		Host.Button("RateNo", menu.rateMenu.transform, 260f, -70f, main, "NoRate", "No, thanks");
+		Host.LocalizedLabel("RateText", menu.rateMenu.transform, 0f, 70f, "RateText").color = Color.black;
+		Host.LocalizedButton("RateNow", menu.rateMenu.transform, -260f, -70f, main, "RateFromDialog", "RateNow");
+		Host.LocalizedButton("RateLater", menu.rateMenu.transform, 0f, -70f, main, "RateLater", "RateLater");
+		Host.LocalizedButton("RateNo", menu.rateMenu.transform, 260f, -70f, main, "NoRate", "RateNo");
 
 		menu.loadingSign = Host.Sprite("LoadingSign", null, 0f, 0f, "Loading", 120, 120).gameObject;
 		menu.loadingSign.SetActive(false);
@@ -95,17 +100,14 @@ public static class MenuScene
 	{
 		GameObject[] boxes = new GameObject[10];
 		for (int i = 0; i < 10; i++) {
-			string title = i < 6 ? GlobalVar.getModeName(i) : boxNames[i];
+			string key = i < 6 ? GlobalVar.modeKeys[i] : boxKeys[i - 6];
 			if (target != null) {
-				boxes[i] = Host.Button(boxNames[i], parent, 0f, 0f, target, boxMethods[i], title);
+				boxes[i] = Host.LocalizedButton(boxNames[i], parent, 0f, 0f, target, boxMethods[i], key);
 			} else {
 				boxes[i] = Host.Sprite(boxNames[i], parent, 0f, 0f, "Box", 100, 100).gameObject;
-				Host.Label(boxNames[i] + "Label", boxes[i].transform, 0f, 0f, title).color = Color.black;
+				Host.LocalizedLabel(boxNames[i] + "Label", boxes[i].transform, 0f, 0f, key).color = Color.black;
 			}
 			boxes[i].GetComponent<UISprite>().spriteName = "Box";
-			if (i < 6) {
-				boxes[i].transform.GetChild(0).gameObject.AddComponent<ModeTitle>().mode = i;
-			}
 		}
 		return boxes;
 	}
@@ -114,30 +116,30 @@ public static class MenuScene
 	internal static GameObject[] BuildHowToPlay(GameObject target, out FakeBlock left, out FakeBlock right)
 	{
 		GameObject page = Panel("HowToPlayMenu");
-		Host.Label("HowToPlayText", page.transform, 0f, 250f, "Yes when the word names the colour, No when it does not").color = Color.black;
+		Host.LocalizedLabel("HowToPlayText", page.transform, 0f, 250f, "HowToPlayText").color = Color.black;
 		left = FakeTile("LeftFakeBlock", page.transform, -220f);
 		right = FakeTile("RightFakeBlock", page.transform, 220f);
-		Host.Button("HowClose", page.transform, -220f, -260f, target, "HowToPlayClose", "Close");
-		Host.Button("HowNext", page.transform, 220f, -260f, target, "HowStateNext", "Next");
+		Host.LocalizedButton("HowClose", page.transform, -220f, -260f, target, "HowToPlayClose", "Close");
+		Host.LocalizedButton("HowNext", page.transform, 220f, -260f, target, "HowStateNext", "Next");
 
 		GameObject palette = Panel("HowToPlayMenu2");
 		palette.AddComponent<Sorter>();
 		for (int i = 0; i < GlobalVar.classic12Colors.Length; i++) {
 			UISprite swatch = Host.Sprite("Color" + i, palette.transform, 0f, 0f, "Tile", 160, 100);
 			swatch.color = GlobalVar.classic12Colors[i];
-			Host.Label("Color" + i + "Label", swatch.transform, 0f, 0f, GlobalVar.getColorClassicName(i));
+			Host.LocalizedLabel("Color" + i + "Label", swatch.transform, 0f, 0f, GlobalVar.colorKeys[i]);
 		}
-		Host.Button("HowClose", palette.transform, 0f, 0f, target, "HowToPlayClose", "Close");
-		Host.Button("HowNext", palette.transform, 0f, 0f, target, "HowStateNext", "Next");
+		Host.LocalizedButton("HowClose", palette.transform, 0f, 0f, target, "HowToPlayClose", "Close");
+		Host.LocalizedButton("HowNext", palette.transform, 0f, 0f, target, "HowStateNext", "Next");
 
 		GameObject figures = Panel("HowToPlayMenu3");
 		figures.AddComponent<Sorter>();
 		for (int i = 0; i < GlobalVar.figureSprites.Length; i++) {
 			UISprite figure = Host.Sprite("Figure" + i, figures.transform, 0f, 0f, GlobalVar.figureSprites[i], 100, 100);
-			Host.Label("Figure" + i + "Label", figure.transform, 0f, -60f, GlobalVar.getFigureName(i)).color = Color.black;
+			Host.LocalizedLabel("Figure" + i + "Label", figure.transform, 0f, -60f, "Figure" + GlobalVar.figureSprites[i]).color = Color.black;
 		}
-		Host.Button("HowClose", figures.transform, 0f, 0f, target, "HowToPlayClose", "Close");
-		Host.Button("HowNext", figures.transform, 0f, 0f, target, "HowStateNext", "Next");
+		Host.LocalizedButton("HowClose", figures.transform, 0f, 0f, target, "HowToPlayClose", "Close");
+		Host.LocalizedButton("HowNext", figures.transform, 0f, 0f, target, "HowStateNext", "Next");
 
 		return new GameObject[] { page, palette, figures };
 	}

@@ -138,6 +138,7 @@ public class MenuJobsTests : GameTest
 			Assert.Equal(356, Get<UISprite>("Classic").height);
 			Run("wait 1");
 			Assert.Equal("Klassisch", ClassicTitle());
+			Assert.Equal("Mehr", Get<UILabel>("MoreLabel").text);
 			Assert.Null(Get<UISprite>("LoadingSign"));
 			Relaunch();
 			Assert.Equal("Klassisch", ClassicTitle());

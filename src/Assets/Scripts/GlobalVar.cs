@@ -96,7 +96,7 @@ public static class GlobalVar
 		new Color(0.50f, 0.50f, 0.05f)
 	};
 
-	private static readonly string[] colorKeys = {
+	public static readonly string[] colorKeys = {
 		"ColorRed", "ColorGreen", "ColorBlue", "ColorYellow", "ColorOrange", "ColorPurple",
 		"ColorPink", "ColorBrown", "ColorBlack", "ColorGray", "ColorTurquoise", "ColorOlive"
 	};
@@ -114,7 +114,7 @@ public static class GlobalVar
 		new Color(0.09f, 0.63f, 0.52f)
 	};
 
-	private static readonly string[] modeKeys = {
+	public static readonly string[] modeKeys = {
 		"ModeClassic", "ModeMegamind", "ModeTension", "ModeArcade", "ModeMegaArcade", "ModeClassicMix"
 	};
 
