@@ -678,7 +678,7 @@ public class GameController : MonoBehaviour
 				randRightFigure = UnityEngine.Random.Range(0, GlobalVar.figureSprites.Length);
 			}
 			
-			blocks[currentBlock].SetFigureArcade(GlobalVar.getColorClassic(currentType, UnityEngine.Random.Range(0, currentType)), GlobalVar.getFigureSpriteName(randFigure), GlobalVar.getFigureName(randRightFigure));
+			blocks[currentBlock].SetFigureArcade(GlobalVar.getColorClassic(currentType, UnityEngine.Random.Range(0, blocksAmount)), GlobalVar.getFigureSpriteName(randFigure), GlobalVar.getFigureName(randRightFigure));
 			
 			if (randFigure == randRightFigure) {
 				shouldMatch = true;
@@ -2178,6 +2178,7 @@ public class GameController : MonoBehaviour
 		screenTexture.Apply();
 			
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 			
 		string destination = Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
 		File.WriteAllBytes(destination, dataToSave);
@@ -2197,7 +2198,7 @@ public class GameController : MonoBehaviour
 			AndroidJavaClass uriClass = new AndroidJavaClass("android.net.Uri");
 			AndroidJavaObject uriObject = uriClass.CallStatic<AndroidJavaObject>("parse", "file://" + destination);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
@@ -2304,7 +2305,7 @@ public class GameController : MonoBehaviour
 				howtoplayMenu2.transform.localPosition = new Vector3(2000f, 0f, 0f);
 				
 				iTween.MoveTo(howtoplayMenu, iTween.Hash("x", -2000f, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
-				iTween.MoveTo(howtoplayMenu2, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+				iTween.MoveTo(howtoplayMenu2, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "oncomplete", "MoreOpenFinished", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeInOutQuad));
 				
 				break;
 			case 1:
@@ -2314,7 +2315,7 @@ public class GameController : MonoBehaviour
 				howtoplayMenu3.transform.localPosition = new Vector3(2000f, 0f, 0f);
 				
 				iTween.MoveTo(howtoplayMenu2, iTween.Hash("x", -2000f, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
-				iTween.MoveTo(howtoplayMenu3, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+				iTween.MoveTo(howtoplayMenu3, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "oncomplete", "MoreOpenFinished", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeInOutQuad));
 				
 				break;
 			case 2:
@@ -2322,11 +2323,10 @@ public class GameController : MonoBehaviour
 				howtoplayMenu.transform.localPosition = new Vector3(2000f, 0f, 0f);
 				
 				iTween.MoveTo(howtoplayMenu3, iTween.Hash("x", -2000f, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
-				iTween.MoveTo(howtoplayMenu, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+				iTween.MoveTo(howtoplayMenu, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "oncomplete", "MoreOpenFinished", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeInOutQuad));
 				
 				break;
 		}
-		animating = false;
 	}
 	
 	private void StartHowToPlayAnimations(bool show)

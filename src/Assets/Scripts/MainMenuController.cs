@@ -195,7 +195,7 @@ public class MainMenuController : MonoBehaviour {
 		animating = true;
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(modes.getOrigX(), 0, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[1], iTween.Hash("position", new Vector3(-(allWidth / 4f + spaceBetween + rightItemsWidth/2f), -((leftItemsHeight + spaceBetween)/2f + spaceBetween/2f), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
-		iTween.MoveTo(boxes[3], iTween.Hash("position", new Vector3(-((rightItemsWidth + spaceBetween)/2f), -((leftItemsHeight + spaceBetween)/2f + spaceBetween/2f), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
+		iTween.MoveTo(boxes[3], iTween.Hash("position", new Vector3(-(rightItemsWidth/2f + spaceBetween), -((leftItemsHeight + spaceBetween)/2f + spaceBetween/2f), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.ValueTo(gameObject, iTween.Hash("from", leftItemsHeight/2, "to", leftItemsHeight, "time", 0.3f, "onupdate", "UpdateClassicSize", "onupdatetarget", gameObject, "oncomplete", waitCallback, "oncompletetarget", gameObject));
 		boxes[0].SetActive(true);
 		currentMode = -1;
@@ -239,7 +239,7 @@ public class MainMenuController : MonoBehaviour {
 		animating = true;
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(modes.getOrigX(), 0, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[0], iTween.Hash("position", new Vector3(-(allWidth / 4f + spaceBetween + rightItemsWidth/2f), (leftItemsHeight + spaceBetween)/2f + spaceBetween/2f, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
-		iTween.MoveTo(boxes[2], iTween.Hash("position", new Vector3(-((rightItemsWidth + spaceBetween)/2f), (leftItemsHeight + spaceBetween)/2f + spaceBetween/2f, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
+		iTween.MoveTo(boxes[2], iTween.Hash("position", new Vector3(-(rightItemsWidth/2f + spaceBetween), (leftItemsHeight + spaceBetween)/2f + spaceBetween/2f, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.ValueTo(gameObject, iTween.Hash("from", leftItemsHeight/2, "to", leftItemsHeight, "time", 0.3f, "onupdate", "UpdateMegamindSize", "onupdatetarget", gameObject, "oncomplete", waitCallback, "oncompletetarget", gameObject));
 		boxes[1].SetActive(true);
 		currentMode = -1;
@@ -283,7 +283,7 @@ public class MainMenuController : MonoBehaviour {
 		animating = true;
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(modes.getOrigX(), modes.getOrigY(), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[1], iTween.Hash("position", new Vector3(-(allWidth / 4f + spaceBetween + rightItemsWidth/2f), -((leftItemsHeight + spaceBetween)/2f + spaceBetween/2f), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
-		iTween.MoveTo(boxes[3], iTween.Hash("position", new Vector3(-((rightItemsWidth + spaceBetween)/2f), -((leftItemsHeight + spaceBetween)/2f + spaceBetween/2f), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
+		iTween.MoveTo(boxes[3], iTween.Hash("position", new Vector3(-(rightItemsWidth/2f + spaceBetween), -((leftItemsHeight + spaceBetween)/2f + spaceBetween/2f), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.ValueTo(gameObject, iTween.Hash("from", leftItemsHeight/2, "to", leftItemsHeight, "time", 0.3f, "onupdate", "UpdateTensionSize", "onupdatetarget", gameObject, "oncomplete", waitCallback, "oncompletetarget", gameObject));
 		boxes[2].SetActive(true);
 		currentMode = -1;
@@ -327,7 +327,7 @@ public class MainMenuController : MonoBehaviour {
 		animating = true;
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(modes.getOrigX(), modes.getOrigY(), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[0], iTween.Hash("position", new Vector3(-(allWidth / 4f + spaceBetween + rightItemsWidth/2f), (leftItemsHeight + spaceBetween)/2f + spaceBetween/2f, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
-		iTween.MoveTo(boxes[2], iTween.Hash("position", new Vector3(-((rightItemsWidth + spaceBetween)/2f), (leftItemsHeight + spaceBetween)/2f + spaceBetween/2f, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
+		iTween.MoveTo(boxes[2], iTween.Hash("position", new Vector3(-(rightItemsWidth/2f + spaceBetween), (leftItemsHeight + spaceBetween)/2f + spaceBetween/2f, 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.ValueTo(gameObject, iTween.Hash("from", leftItemsHeight/2, "to", leftItemsHeight, "time", 0.3f, "onupdate", "UpdateArcadeSize", "onupdatetarget", gameObject, "oncomplete", waitCallback, "oncompletetarget", gameObject));
 		boxes[3].SetActive(true);
 		currentMode = -1;
@@ -1000,7 +1000,7 @@ public class MainMenuController : MonoBehaviour {
 			howtoplayMenu2.GetComponent<Sorter>().Recount();
 			howtoplayMenu2.transform.localPosition = new Vector3(2000, 0, 0);
 			iTween.MoveTo(howtoplayMenu, iTween.Hash("x", -2000f, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
-			iTween.MoveTo(howtoplayMenu2, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+			iTween.MoveTo(howtoplayMenu2, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "oncomplete", "MoreOpenFinished", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeInOutQuad));
 			break;
 		case 1:
 			howtoPlayState = 2;
@@ -1008,16 +1008,15 @@ public class MainMenuController : MonoBehaviour {
 			howtoplayMenu3.GetComponent<Sorter>().Recount();
 			howtoplayMenu3.transform.localPosition = new Vector3(2000, 0, 0);
 			iTween.MoveTo(howtoplayMenu2, iTween.Hash("x", -2000f, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
-			iTween.MoveTo(howtoplayMenu3, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+			iTween.MoveTo(howtoplayMenu3, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "oncomplete", "MoreOpenFinished", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeInOutQuad));
 			break;
 		case 2:
 			howtoPlayState = 0;
 			howtoplayMenu.transform.localPosition = new Vector3(2000, 0, 0);
 			iTween.MoveTo(howtoplayMenu3, iTween.Hash("x", -2000f, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
-			iTween.MoveTo(howtoplayMenu, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "easetype", iTween.EaseType.easeInOutQuad));
+			iTween.MoveTo(howtoplayMenu, iTween.Hash("x", 0, "time", 0.6f, "islocal", true, "oncomplete", "MoreOpenFinished", "oncompletetarget", gameObject, "easetype", iTween.EaseType.easeInOutQuad));
 			break;
 		}
-		animating = false;
 	}
 
 	private void StartHowToPlayAnimations (bool show) {
