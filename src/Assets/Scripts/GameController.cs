@@ -1219,7 +1219,7 @@ public class GameController : MonoBehaviour
 					startTime += Time.deltaTime;
 					blocks[currentBlock].TimeSlider(startTime / timeOut);
 				} else {
-					AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+					AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 					blocks[currentBlock].SetTimeOut();
 					StartCoroutine(GameOver());
 				}
@@ -1234,7 +1234,7 @@ public class GameController : MonoBehaviour
 							FillMegamind();
 						}
 					} else {
-						AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+						AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 						blocks[currentBlock].SetTimeOut();
 						StartCoroutine(GameOver());
 					}
@@ -1249,7 +1249,7 @@ public class GameController : MonoBehaviour
 							FillMegamind();
 						}
 					} else {
-						AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+						AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 						blocks[currentBlock2].SetTimeOut();
 						StartCoroutine(GameOver());
 					}
@@ -1260,7 +1260,7 @@ public class GameController : MonoBehaviour
 						startTime3 += Time.deltaTime;
 						blocks[currentBlock3].TimeSlider(startTime3 / timeOut);
 					} else {
-						AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+						AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 						blocks[currentBlock3].SetTimeOut();
 						StartCoroutine(GameOver());
 					}
@@ -1292,7 +1292,7 @@ public class GameController : MonoBehaviour
 					startTime += Time.deltaTime;
 					blocks[currentBlock].TimeSlider(startTime / timeOut);
 				} else {
-					AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+					AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 					blocks[currentBlock].SetTimeOut();
 					StartCoroutine(GameOver());
 				}
@@ -1307,7 +1307,7 @@ public class GameController : MonoBehaviour
 							FillMegamindArcade();
 						}
 					} else {
-						AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+						AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 						blocks[currentBlock].SetTimeOut();
 						StartCoroutine(GameOver());
 					}
@@ -1322,7 +1322,7 @@ public class GameController : MonoBehaviour
 							FillMegamindArcade();
 						}
 					} else {
-						AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+						AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 						blocks[currentBlock2].SetTimeOut();
 						StartCoroutine(GameOver());
 					}
@@ -1333,7 +1333,7 @@ public class GameController : MonoBehaviour
 						startTime3 += Time.deltaTime;
 						blocks[currentBlock3].TimeSlider(startTime3 / timeOut);
 					} else {
-						AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+						AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 						blocks[currentBlock3].SetTimeOut();
 						StartCoroutine(GameOver());
 					}
@@ -1344,7 +1344,7 @@ public class GameController : MonoBehaviour
 					startTime += Time.deltaTime;
 					blocks[currentBlock].TimeSlider(startTime / timeOut);
 				} else {
-					AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+					AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 					blocks[currentBlock].SetTimeOut();
 					StartCoroutine(GameOver());
 				}
@@ -1381,7 +1381,7 @@ public class GameController : MonoBehaviour
 			
 			if (tensionTimeOutCounts == GlobalVar.TENSION_MAX_TIMEOUT + 1)
 			{
-				AudioSource.PlayClipAtPoint(((AudioClip) this.dontStopFinishSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.dontStopFinishSound, this.transform.position);
 				tensionTimeOverLabel.gameObject.SetActive(false);
 				tensionTimeOutCounts = 0;
 				FillTension ();
@@ -1389,7 +1389,7 @@ public class GameController : MonoBehaviour
 			}
 			else if (tensionTimeOutCounts == GlobalVar.TENSION_MAX_TIMEOUT)
 			{
-				AudioSource.PlayClipAtPoint(((AudioClip) this.dontStopSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.dontStopSound, this.transform.position);
 				print ("now");
 				tensionTimeOverLabel.text = Localization.Get("StartPlaying");
 				tensionTimeOverLabel.gameObject.SetActive(true);
@@ -1397,7 +1397,7 @@ public class GameController : MonoBehaviour
 			}
 			else
 			{
-				AudioSource.PlayClipAtPoint(((AudioClip) this.dontStopSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.dontStopSound, this.transform.position);
 				FillTension ();
 			}
 		}
@@ -1439,7 +1439,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock].SetRightTension (true);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 				FillTension ();
 			}
 			else
@@ -1452,7 +1452,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock].SetRight();
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 
 				switch (currentMode) {
 					case GlobalVar.ARCADE_MODE:
@@ -1484,13 +1484,13 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock].SetRightTension (false);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.minusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.minusSound, this.transform.position);
 				FillTension ();
 			}
 			else
 			{
 				blocks[currentBlock].SetWrong(true);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 				StartCoroutine(GameOver());
 			}
 		}
@@ -1522,7 +1522,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock].SetRight();
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 				
 				if (filled == 0) {
 					if (currentMode == GlobalVar.MEGAMIND_MODE) {
@@ -1533,7 +1533,7 @@ public class GameController : MonoBehaviour
 				}
 			} else {
 				blocks[currentBlock].SetWrong(true);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 				StartCoroutine(GameOver());
 			}
 		} else if (currentBlock2 == id) {
@@ -1549,7 +1549,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock2].SetRight();
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 				
 				if (filled == 0) {
 					if (currentMode == GlobalVar.MEGAMIND_MODE) {
@@ -1560,7 +1560,7 @@ public class GameController : MonoBehaviour
 				}
 			} else {
 				blocks[currentBlock2].SetWrong(true);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 				StartCoroutine(GameOver());
 			}
 		} else if (currentBlock3 == id) {
@@ -1576,7 +1576,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock3].SetRight();
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 				
 				if (filled == 0) {
 					if (currentMode == GlobalVar.MEGAMIND_MODE) {
@@ -1587,7 +1587,7 @@ public class GameController : MonoBehaviour
 				}
 			} else {
 				blocks[currentBlock3].SetWrong(true);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 				StartCoroutine(GameOver());
 			}
 		}
@@ -1631,7 +1631,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock].SetRightTension (true);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 				FillTension ();
 			}
 			else
@@ -1643,7 +1643,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock].SetRight();
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 
 				switch (currentMode) {
 					case GlobalVar.ARCADE_MODE:
@@ -1676,13 +1676,13 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock].SetRightTension (false);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.minusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.minusSound, this.transform.position);
 				FillTension ();
 			}
 			else
 			{
 				blocks[currentBlock].SetWrong(false);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 				StartCoroutine(GameOver());
 			}
 		}
@@ -1713,7 +1713,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock].SetRight();
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 				
 				if (filled == 0) {
 					if (currentMode == GlobalVar.MEGAMIND_MODE) {
@@ -1724,7 +1724,7 @@ public class GameController : MonoBehaviour
 				}
 			} else {
 				blocks[currentBlock].SetWrong(false);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 				StartCoroutine(GameOver());
 			}
 		} else if (currentBlock2 == id) {
@@ -1739,7 +1739,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock2].SetRight();
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 				
 				if (filled == 0) {
 					if (currentMode == GlobalVar.MEGAMIND_MODE) {
@@ -1750,7 +1750,7 @@ public class GameController : MonoBehaviour
 				}
 			} else {
 				blocks[currentBlock2].SetWrong(false);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 				StartCoroutine(GameOver());
 			}
 		} else {
@@ -1766,7 +1766,7 @@ public class GameController : MonoBehaviour
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1.2f, 1.2f, 1f), "time", 0.2f));
 				iTween.ScaleTo(scoreLabel.gameObject, iTween.Hash("scale", new Vector3(1f, 1f, 1f), "time", 0.2f, "delay", 0.2f));
 				blocks[currentBlock3].SetRight();
-				AudioSource.PlayClipAtPoint(((AudioClip) this.plusSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.plusSound, this.transform.position);
 				
 				if (filled == 0) {
 					if (currentMode == GlobalVar.MEGAMIND_MODE) {
@@ -1777,7 +1777,7 @@ public class GameController : MonoBehaviour
 				}
 			} else {
 				blocks[currentBlock3].SetWrong(false);
-				AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 				StartCoroutine(GameOver());
 			}
 		}
@@ -1830,7 +1830,7 @@ public class GameController : MonoBehaviour
 			{
 				highScore = true;
 				
-				AudioSource.PlayClipAtPoint(((AudioClip) this.newRecordSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.newRecordSound, this.transform.position);
 				if (PlayGamesPlatform.Instance.IsAuthenticated()) {
 					PlayGamesPlatform.Instance.ReportScore (score, GlobalVar.getPointsLeaderBoardId (currentMode, currentType), (bool success) => {
 					});
@@ -1906,7 +1906,7 @@ public class GameController : MonoBehaviour
 				}
 				else
 				{
-					AudioSource.PlayClipAtPoint(((AudioClip) this.itsnotSound), this.transform.position);
+					AudioSource.PlayClipAtPoint(this.itsnotSound, this.transform.position);
 					tensionTimeOverLabel.text = Localization.Get("YouFailed");
 					iTween.ScaleFrom (tensionTimeOverLabel.gameObject, iTween.Hash("scale", new Vector3(0.7f, 0.7f, 1f), "time", 0.2f, "name", "anim", "looptype", iTween.LoopType.pingPong));
 				}
@@ -1960,7 +1960,7 @@ public class GameController : MonoBehaviour
 			if (score > GlobalVar.getHighScoreTension (currentMode, currentType, tensionMadness)) {
 				highScore = true;
 				
-				AudioSource.PlayClipAtPoint(((AudioClip) this.newRecordSound), this.transform.position);
+				AudioSource.PlayClipAtPoint(this.newRecordSound, this.transform.position);
 				if (PlayGamesPlatform.Instance.IsAuthenticated()) {
 					PlayGamesPlatform.Instance.ReportScore (score, GlobalVar.getPointsTensionLeaderBoardId (tensionMadness, currentType), (bool success) => {
 					});
