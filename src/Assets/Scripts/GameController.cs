@@ -2016,7 +2016,7 @@ public class GameController : MonoBehaviour
 
 	void showYesNo(bool show)
 	{
-		if (currentMode == 1 || currentMode == GlobalVar.MEGAARCADE_MODE)
+		if (currentMode == GlobalVar.MEGAMIND_MODE || currentMode == GlobalVar.MEGAARCADE_MODE)
 		{
 			return;
 		}

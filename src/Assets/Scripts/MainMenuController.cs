@@ -175,8 +175,8 @@ public class MainMenuController : MonoBehaviour {
 			return;
 		}
 		animating = true;
-		currentMode = 0;
-		modes.SetupMode(0);
+		currentMode = GlobalVar.CLASSIC_MODE;
+		modes.SetupMode(GlobalVar.CLASSIC_MODE);
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(boxes[0].transform.localPosition.x, 0, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[1], iTween.Hash("position", new Vector3(boxes[3].transform.localPosition.x, -(leftItemsHeight/4f + spaceBetween), 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[3], iTween.Hash("position", new Vector3(boxes[3].transform.localPosition.x, -(leftItemsHeight/4f*3f + spaceBetween*2f), 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "oncomplete", "classicDis", "oncompletetarget", gameObject));
@@ -219,8 +219,8 @@ public class MainMenuController : MonoBehaviour {
 			return;
 		}
 		animating = true;
-		currentMode = 1;
-		modes.SetupMode(1);
+		currentMode = GlobalVar.MEGAMIND_MODE;
+		modes.SetupMode(GlobalVar.MEGAMIND_MODE);
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(boxes[1].transform.localPosition.x, 0, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[0], iTween.Hash("position", new Vector3(boxes[2].transform.localPosition.x, (leftItemsHeight/4f*3f + spaceBetween*2f), 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[2], iTween.Hash("position", new Vector3(boxes[2].transform.localPosition.x, leftItemsHeight/4f + spaceBetween, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "oncomplete", "megamindDis", "oncompletetarget", gameObject));
@@ -263,8 +263,8 @@ public class MainMenuController : MonoBehaviour {
 			return;
 		}
 		animating = true;
-		currentMode = 2;
-		modes.SetupMode(2);
+		currentMode = GlobalVar.TENSION_MODE;
+		modes.SetupMode(GlobalVar.TENSION_MODE);
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(boxes[2].transform.localPosition.x, 0, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[3], iTween.Hash("position", new Vector3(boxes[1].transform.localPosition.x, -(leftItemsHeight/4f + spaceBetween), 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[1], iTween.Hash("position", new Vector3(boxes[1].transform.localPosition.x, -(leftItemsHeight/4f*3f + spaceBetween*2f), 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
@@ -307,8 +307,8 @@ public class MainMenuController : MonoBehaviour {
 			return;
 		}
 		animating = true;
-		currentMode = 3;
-		modes.SetupMode(3);
+		currentMode = GlobalVar.ARCADE_MODE;
+		modes.SetupMode(GlobalVar.ARCADE_MODE);
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(boxes[2].transform.localPosition.x, 0, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[2], iTween.Hash("position", new Vector3(boxes[0].transform.localPosition.x, leftItemsHeight/4f + spaceBetween, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[0], iTween.Hash("position", new Vector3(boxes[0].transform.localPosition.x, leftItemsHeight/4f*3f + spaceBetween*2f, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
@@ -351,8 +351,8 @@ public class MainMenuController : MonoBehaviour {
 			return;
 		}
 		animating = true;
-		currentMode = 4;
-		modes.SetupMode(4);
+		currentMode = GlobalVar.MEGAARCADE_MODE;
+		modes.SetupMode(GlobalVar.MEGAARCADE_MODE);
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(boxes[4].transform.localPosition.x, 0, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[3], iTween.Hash("position", new Vector3(boxes[3].transform.localPosition.x, -(leftItemsHeight/4f + spaceBetween), 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[5], iTween.Hash("position", new Vector3(boxes[3].transform.localPosition.x, -(leftItemsHeight/4f*3f + spaceBetween*2f), 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
@@ -395,8 +395,8 @@ public class MainMenuController : MonoBehaviour {
 			return;
 		}
 		animating = true;
-		currentMode = 5;
-		modes.SetupMode(5);
+		currentMode = GlobalVar.CLASSIC_MIX_MODE;
+		modes.SetupMode(GlobalVar.CLASSIC_MIX_MODE);
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(boxes[5].transform.localPosition.x, 0, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[2], iTween.Hash("position", new Vector3(boxes[2].transform.localPosition.x, leftItemsHeight/4f + spaceBetween, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
 		iTween.MoveTo(boxes[4], iTween.Hash("position", new Vector3(boxes[2].transform.localPosition.x, leftItemsHeight/4f*3f + spaceBetween*2f, 0), "time", 0.5f, "islocal", true, "easetype", iTween.EaseType.easeInQuad));
@@ -429,27 +429,27 @@ public class MainMenuController : MonoBehaviour {
 	private bool ResetCurrentMode (string waitCallback) {
 		bool result = false;
 		switch (currentMode) {
-		case 0:
+		case GlobalVar.CLASSIC_MODE:
 			result = true;
 			BackClassic(waitCallback);
 			break;
-		case 1:
+		case GlobalVar.MEGAMIND_MODE:
 			result = true;
 			BackMegamind(waitCallback);
 			break;
-		case 2:
+		case GlobalVar.TENSION_MODE:
 			result = true;
 			BackTension(waitCallback);
 			break;
-		case 3:
+		case GlobalVar.ARCADE_MODE:
 			result = true;
 			BackArcade(waitCallback);
 			break;
-		case 4:
+		case GlobalVar.MEGAARCADE_MODE:
 			result = true;
 			BackMega_Arcade(waitCallback);
 			break;
-		case 5:
+		case GlobalVar.CLASSIC_MIX_MODE:
 			result = true;
 			BackClassicMix(waitCallback);
 			break;
@@ -459,7 +459,7 @@ public class MainMenuController : MonoBehaviour {
 
 	public void Mode1 () {
 		currentType = 0;
-		if (currentMode != 2) {
+		if (currentMode != GlobalVar.TENSION_MODE) {
 			LoadGame();
 		} else {
 			PlayerPrefs.SetInt(GlobalVar.PREF_TIME_TENSION, currentType);
@@ -475,7 +475,7 @@ public class MainMenuController : MonoBehaviour {
 
 	public void Mode2 () {
 		currentType = 1;
-		if (currentMode != 2) {
+		if (currentMode != GlobalVar.TENSION_MODE) {
 			LoadGame();
 		} else {
 			PlayerPrefs.SetInt(GlobalVar.PREF_TIME_TENSION, currentType);
@@ -491,7 +491,7 @@ public class MainMenuController : MonoBehaviour {
 
 	public void Mode3 () {
 		currentType = 2;
-		if (currentMode != 2) {
+		if (currentMode != GlobalVar.TENSION_MODE) {
 			LoadGame();
 		} else {
 			PlayerPrefs.SetInt(GlobalVar.PREF_TIME_TENSION, currentType);
@@ -507,7 +507,7 @@ public class MainMenuController : MonoBehaviour {
 
 	public void Mode4 () {
 		currentType = 3;
-		if (currentMode != 2) {
+		if (currentMode != GlobalVar.TENSION_MODE) {
 			LoadGame();
 		} else {
 			PlayerPrefs.SetInt(GlobalVar.PREF_TIME_TENSION, currentType);
@@ -524,7 +524,7 @@ public class MainMenuController : MonoBehaviour {
 	private void LoadGame () {
 		iTween.MoveTo(modes.gameObject, iTween.Hash("position", new Vector3(modes.getOrigX(), modes.getOrigY(), 0), "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "oncomplete", "LoadGameScene", "oncompletetarget", gameObject, "delay", 0.1f));
 		switch (currentMode) {
-		case 0:
+		case GlobalVar.CLASSIC_MODE:
 			iTween.MoveTo(boxes[2], iTween.Hash("y", boxes[2].transform.localPosition.y*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[1], iTween.Hash("y", boxes[1].transform.localPosition.y*8, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[3], iTween.Hash("y", boxes[3].transform.localPosition.y*2, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0f));
@@ -535,7 +535,7 @@ public class MainMenuController : MonoBehaviour {
 			iTween.MoveTo(boxes[8], iTween.Hash("x", boxes[8].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.2f));
 			iTween.MoveTo(boxes[9], iTween.Hash("x", boxes[9].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			break;
-		case 1:
+		case GlobalVar.MEGAMIND_MODE:
 			iTween.MoveTo(boxes[2], iTween.Hash("y", boxes[2].transform.localPosition.y*8, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[0], iTween.Hash("y", boxes[0].transform.localPosition.y*2, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[3], iTween.Hash("y", boxes[3].transform.localPosition.y*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0f));
@@ -546,7 +546,7 @@ public class MainMenuController : MonoBehaviour {
 			iTween.MoveTo(boxes[8], iTween.Hash("x", boxes[8].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.2f));
 			iTween.MoveTo(boxes[9], iTween.Hash("x", boxes[9].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			break;
-		case 2:
+		case GlobalVar.TENSION_MODE:
 			iTween.MoveTo(boxes[0], iTween.Hash("x", boxes[0].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[1], iTween.Hash("x", boxes[1].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[3], iTween.Hash("x", boxes[3].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0f));
@@ -557,7 +557,7 @@ public class MainMenuController : MonoBehaviour {
 			iTween.MoveTo(boxes[8], iTween.Hash("x", boxes[8].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.2f));
 			iTween.MoveTo(boxes[9], iTween.Hash("x", boxes[9].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			break;
-		case 3:
+		case GlobalVar.ARCADE_MODE:
 			iTween.MoveTo(boxes[0], iTween.Hash("x", boxes[0].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[1], iTween.Hash("x", boxes[1].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[2], iTween.Hash("x", boxes[2].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0f));
@@ -568,7 +568,7 @@ public class MainMenuController : MonoBehaviour {
 			iTween.MoveTo(boxes[8], iTween.Hash("x", boxes[8].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.2f));
 			iTween.MoveTo(boxes[9], iTween.Hash("x", boxes[9].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			break;
-		case 4:
+		case GlobalVar.MEGAARCADE_MODE:
 			iTween.MoveTo(boxes[0], iTween.Hash("x", boxes[0].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[1], iTween.Hash("x", boxes[1].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[2], iTween.Hash("y", boxes[2].transform.localPosition.y*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0f));
@@ -579,7 +579,7 @@ public class MainMenuController : MonoBehaviour {
 			iTween.MoveTo(boxes[8], iTween.Hash("x", boxes[8].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.2f));
 			iTween.MoveTo(boxes[9], iTween.Hash("x", boxes[9].transform.localPosition.x*4, "time", 0.2f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			break;
-		case 5:
+		case GlobalVar.CLASSIC_MIX_MODE:
 			iTween.MoveTo(boxes[0], iTween.Hash("x", boxes[0].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[1], iTween.Hash("x", boxes[1].transform.localPosition.x*4, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0.1f));
 			iTween.MoveTo(boxes[2], iTween.Hash("y", boxes[2].transform.localPosition.y*8, "time", 0.3f, "islocal", true, "easetype", iTween.EaseType.easeInQuad, "delay", 0f));

@@ -56,7 +56,7 @@ public class Modes : MonoBehaviour
 		tensionIn = false;
 		tensionMode.SetActive (false);
 		switch (mode) {
-		case 0:							//4x4, 6x6, 9x9, 12x12
+		case GlobalVar.CLASSIC_MODE:	//4x4, 6x6, 9x9, 12x12
 			posX = -(Screen.width * GlobalVar.FIXED_HEIGHT / Screen.height / 2f + (mwidth / 2f + spaceBetween));
 			posY = 0f;
 			gameObject.transform.localPosition = new Vector3 (posX, 0f, 0f);
@@ -124,7 +124,7 @@ public class Modes : MonoBehaviour
 				labels [2].color = Color.white;
 			}
 			break;
-		case 1:							//4x4+3, 6x6+3, 9x9+3
+		case GlobalVar.MEGAMIND_MODE:	//4x4+3, 6x6+3, 9x9+3
 			posY = 0f;
 			posX = -(Screen.width * GlobalVar.FIXED_HEIGHT / Screen.height / 2f + (mwidth / 2f + spaceBetween));
 			gameObject.transform.localPosition = new Vector3 (posX, 0f, 0f);
@@ -180,7 +180,7 @@ public class Modes : MonoBehaviour
 				labels [1].color = GlobalVar.modeColors [mode];
 			}
 			break;
-		case 2:							//180 madness, 180 balance
+		case GlobalVar.TENSION_MODE:	//180 madness, 180 balance
 			posY = GlobalVar.FIXED_HEIGHT + spaceBetween;
 			posX = -((mwidth + spaceBetween) / 2f);
 			gameObject.transform.localPosition = new Vector3 (posX, posY, 0f);
@@ -206,7 +206,7 @@ public class Modes : MonoBehaviour
 			labels [0].color = Color.white;
 			labels [1].color = GlobalVar.modeColors [mode];
 			break;
-		case 3:
+		case GlobalVar.ARCADE_MODE:
 			posY = -(GlobalVar.FIXED_HEIGHT + spaceBetween);
 			posX = -((mwidth + spaceBetween) / 2f);
 			gameObject.transform.localPosition = new Vector3 (posX, posY, 0f);
@@ -272,7 +272,7 @@ public class Modes : MonoBehaviour
 				labels [2].color = Color.white;
 			}
 			break;
-		case 4:
+		case GlobalVar.MEGAARCADE_MODE:
 			posY = GlobalVar.FIXED_HEIGHT + spaceBetween;
 			posX = (mwidth + spaceBetween) / 2f;
 			gameObject.transform.localPosition = new Vector3 (posX, posY, 0f);
@@ -328,7 +328,7 @@ public class Modes : MonoBehaviour
 				labels [1].color = GlobalVar.modeColors [mode];
 			}
 			break;
-		case 5:
+		case GlobalVar.CLASSIC_MIX_MODE:
 			posY = -(GlobalVar.FIXED_HEIGHT + spaceBetween);
 			posX = (mwidth + spaceBetween) / 2f;
 			gameObject.transform.localPosition = new Vector3 (posX, posY, 0f);
